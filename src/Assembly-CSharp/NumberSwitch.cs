@@ -1,0 +1,43 @@
+using UnityEngine;
+
+// A switch that activates when someone carrying a number higher or equal to a certain
+// number (specified in the inspector) enters it
+
+public class NumberSwitch : MonoBehaviour {
+
+    public GameObject numberObject;
+
+    Switch switchObject;
+
+    // How high of a number is needed to activate the switch
+    public int number = 1;
+    
+    
+    // Start is called before the first frame update
+    void Start() {
+        numberObject.GetComponent<TextMesh>().text = number.ToString();
+        switchObject = GetComponent<Switch>();
+    }
+
+    // Update is called once per frame
+    void Update() {
+        Vector3 location = transform.position;
+        Vector3 size = GetComponent<BoxCollider2D>().size;
+        float rotationZ = transform.eulerAngles.z;
+        Collider2D[] buttons = Physics2D.OverlapBoxAll(location, size, rotationZ);
+        bool hasPerson = false;
+        foreach (Collider2D button in buttons) {
+            if (button.gameObject.GetComponent<Person>()) {
+                Person person = button.gameObject.GetComponent<Person>();
+                if (person.number >= number) {
+                    switchObject.Activate();
+                    hasPerson = true;
+                }
+            }
+        }
+
+        if (!hasPerson) {
+            switchObject.Deactivate();
+        }
+    }
+}
