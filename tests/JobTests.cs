@@ -5,30 +5,16 @@ using Xunit;
 
 // One short test a job of the game, run through the frame loop; each starts from an empty world.
 public class JobTests {
-    static Person Person(string name, bool infected) {
-        var obj = new GameObject(name);
-        obj.AddComponent<BoxCollider2D>();
-        obj.AddComponent<SpriteRenderer>();
-        obj.AddComponent<Rigidbody2D>();
-        var person = obj.AddComponent<Person>();
-        person.infected = infected;
-        person.numberObject = new GameObject(name + " label");
-        person.numberObject.AddComponent<TextMesh>();
-        return person;
-    }
+    static T Find<T>(string name) => World.objects.Find(obj => obj.name == name).GetComponent<T>();
 
     [Fact]
-    public void J3_InfectedPersonsMoveWithTheKeysAtTheirSpeed() {
-        World.build = scene => { };
-        World.Load(1);
-        var player = Person("Player", true);
-        var clean = Person("Clean", false);
-        clean.transform.position = new Vector3(0, 5, 0);
-        Input.axes["Horizontal"] = 1;
-        World.Step();
-        Input.axes.Clear();
-        Assert.Equal(new Vector2(10, 0), player.GetComponent<Rigidbody2D>().velocity);
-        Assert.Equal(10 * Time.deltaTime, player.transform.position.x, 4);
-        Assert.Equal(new Vector3(0, 5, 0), clean.transform.position);
+    public void J3_InfectedPersonsFollowTheKeysAtTheirSpeed() {
+        Game.Start(1);
+        Game.Hold("Horizontal", 1, Time.deltaTime);
+        var player = Find<Person>("Player");
+        var drag = player.GetComponent<Rigidbody2D>().drag;
+        Assert.Equal(player.speed * Time.deltaTime / (1 + Time.deltaTime * drag), player.transform.position.x, 4);
+        Assert.Equal(player.transform.position, Find<Transform>("Partner").position + new Vector3(0, 2, 0));
+        Assert.Equal(new Vector3(0, 3, 0), Find<Transform>("Brute").position);
     }
 }
