@@ -78,7 +78,7 @@ namespace UnityEngine {
 
     public static class Time {
         public const float deltaTime = 1f / 60;
-        public static float timeSinceLevelLoad { get; internal set; }
+        internal static float timeSinceLevelLoad;
     }
 
     public static class Input {
