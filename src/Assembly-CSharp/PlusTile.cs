@@ -35,8 +35,7 @@ public class PlusTile : MonoBehaviour
         Collider2D[] buttons = Physics2D.OverlapBoxAll(location, size, rotationZ);
         foreach (Collider2D button in buttons) {
             if (button.gameObject.GetComponent<Person>()) {
-                Person person = button.gameObject.GetComponent<Person>();
-                return person;
+                return button.gameObject.GetComponent<Person>();
             }
         }
         return null;
