@@ -28,11 +28,11 @@ public class NumberDoor : MonoBehaviour {
             Vector3 location = transform.position;
             Vector3 size = GetComponent<BoxCollider2D>().size;
             float rotationZ = transform.eulerAngles.z;
-            Collider2D[] buttons = Physics2D.OverlapBoxAll(location, size, rotationZ);
+            Collider2D[] colliders = Physics2D.OverlapBoxAll(location, size, rotationZ);
             bool hasInfectedPerson = false;
-            foreach (Collider2D button in buttons) {
-                if (button.gameObject.GetComponent<Person>()) {
-                    Person person = button.gameObject.GetComponent<Person>();
+            foreach (Collider2D collider in colliders) {
+                if (collider.gameObject.GetComponent<Person>()) {
+                    Person person = collider.gameObject.GetComponent<Person>();
                     if (person.infected && person.number >= number) {
                         door.Open();
                         hasInfectedPerson = true;

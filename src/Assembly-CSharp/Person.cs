@@ -75,8 +75,8 @@ public class Person : MonoBehaviour {
     }
 
     // Infects another person
-    public void InfectOther(GameObject gameObject) {
-        gameObject.GetComponent<Person>().GetInfected();
+    public void InfectOther(GameObject other) {
+        other.GetComponent<Person>().GetInfected();
     }
 
     // Gets the person infected, and changes the color of the person as a visual cue

@@ -14,10 +14,10 @@ public class PlusTile : MonoBehaviour
         Vector3 location = transform.position;
         Vector3 size = GetComponent<BoxCollider2D>().size;
         float rotationZ = transform.eulerAngles.z;
-        Collider2D[] buttons = Physics2D.OverlapBoxAll(location, size, rotationZ);
+        Collider2D[] colliders = Physics2D.OverlapBoxAll(location, size, rotationZ);
         bool hasPerson = false;
-        foreach (Collider2D button in buttons) {
-            if (button.gameObject.GetComponent<Person>()) {
+        foreach (Collider2D collider in colliders) {
+            if (collider.gameObject.GetComponent<Person>()) {
                 switchObject.Activate();
                 hasPerson = true;
             }
@@ -32,10 +32,10 @@ public class PlusTile : MonoBehaviour
         Vector3 location = transform.position;
         Vector3 size = GetComponent<BoxCollider2D>().size;
         float rotationZ = transform.eulerAngles.z;
-        Collider2D[] buttons = Physics2D.OverlapBoxAll(location, size, rotationZ);
-        foreach (Collider2D button in buttons) {
-            if (button.gameObject.GetComponent<Person>()) {
-                return button.gameObject.GetComponent<Person>();
+        Collider2D[] colliders = Physics2D.OverlapBoxAll(location, size, rotationZ);
+        foreach (Collider2D collider in colliders) {
+            if (collider.gameObject.GetComponent<Person>()) {
+                return collider.gameObject.GetComponent<Person>();
             }
         }
         return null;
