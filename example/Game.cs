@@ -1,4 +1,4 @@
-// The start: the host's part that Unity would play. It builds the three scenes in code when the engine
+// The host's part that Unity would play. It builds the three scenes in code when the engine
 // loads each, loads scene 0, runs frames holding the keys of the command line, and prints what a
 // player would see after each key.
 using System;

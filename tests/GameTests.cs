@@ -3,15 +3,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One short test a job of the game, then the rules they rest on, each through the example's scenes and
-// the frame loop; each starts from an empty world.
-public class JobTests {
+// A short test of each thing the game does, then the rules they rest on, each through the example's
+// scenes and the frame loop; each starts from an empty world.
+public class GameTests {
     static T Find<T>(string name) => World.objects.Find(obj => obj.name == name).GetComponent<T>();
     static void Wait(float seconds) => Game.Hold("", 0, seconds);
     static void Place(string name, float x, float y) => Find<Transform>(name).position = new Vector3(x, y, 0);
 
     [Fact]
-    public void J1_IntroPlaysThenLoadsTheLevel() {
+    public void IntroPlaysThenLoadsTheLevel() {
         Game.Start(0);
         Wait(2.9f);
         Assert.Equal(0, World.scene);
@@ -20,7 +20,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J2_OpeningSetsTheCameraAndFadesIn() {
+    public void OpeningSetsTheCameraAndFadesIn() {
         Game.Start(1);
         Wait(1);
         var camera = Find<Camera>("Camera");
@@ -34,7 +34,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J3_InfectedPersonsFollowTheKeysAtTheirSpeed() {
+    public void InfectedPersonsFollowTheKeysAtTheirSpeed() {
         Game.Start(1);
         Game.Hold("Horizontal", 1, Time.deltaTime);
         var player = Find<Person>("Player");
@@ -45,7 +45,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J4_TouchingAPersonOneNumberHigherInfectsIt() {
+    public void TouchingAPersonOneNumberHigherInfectsIt() {
         Game.Start(1);
         var prisoner = Find<Person>("Prisoner");
         prisoner.number = 2;
@@ -56,7 +56,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J5_J6_PlusTileTurnsItsSwitchWireAndSwitchDoorOnWhileStoodOn() {
+    public void PlusTileTurnsItsSwitchWireAndSwitchDoorOnWhileStoodOn() {
         Game.Start(1);
         Game.Hold("Horizontal", 1, 0.5f);
         var wire = Find<Wire>("Wire");
@@ -75,7 +75,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J7_NumberSwitchIsOnOnlyForABigEnoughNumber() {
+    public void NumberSwitchIsOnOnlyForABigEnoughNumber() {
         Game.Start(1);
         Find<Person>("Brute").number = 2;
         Place("Player", 11, -1);
@@ -88,7 +88,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J8_NumberDoorOpensForABigEnoughNumberAndLetsItThrough() {
+    public void NumberDoorOpensForABigEnoughNumberAndLetsItThrough() {
         Game.Start(1);
         Game.Hold("Horizontal", 1, 1.6f);
         Assert.Equal("2", Find<TextMesh>("Number door label").text);
@@ -97,7 +97,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J9_EqualTileMergesTwoInfectedPersonsIntoTheirSum() {
+    public void EqualTileMergesTwoInfectedPersonsIntoTheirSum() {
         Game.Start(1);
         Game.Hold("Horizontal", 1, 1.2f);
         var merged = Find<Person>("Player(Clone)");
@@ -108,7 +108,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J10_CameraZoneMovesTheCameraAndLocksTheDoorBehind() {
+    public void CameraZoneMovesTheCameraAndLocksTheDoorBehind() {
         Game.Start(1);
         var barrier = Find<Door>("Number door").barrier;
         Game.Hold("Horizontal", 1, 1.9f);
@@ -123,7 +123,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J11_ScriptedDoorOpensAndPushesItsGuyOutTheFirstTime() {
+    public void ScriptedDoorOpensAndPushesItsGuyOutTheFirstTime() {
         Game.Start(1);
         Game.Hold("Horizontal", -1, 0.4f);
         Assert.True(Find<Door>("Cell door").open);
@@ -133,7 +133,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J12_InfectingTheKingLoadsTheOutroTwoSecondsLater() {
+    public void InfectingTheKingLoadsTheOutroTwoSecondsLater() {
         Game.Start(1);
         Find<Person>("King").number = 2;
         Place("King", 0.5f, 0);
@@ -144,7 +144,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J13_OutroQuitsTheGameWhenItHasPlayed() {
+    public void OutroQuitsTheGameWhenItHasPlayed() {
         Game.Start(2);
         Wait(1.9f);
         Assert.False(World.quit);
@@ -153,13 +153,13 @@ public class JobTests {
     }
 
     [Fact]
-    public void J14_PositionerSnapsToTheHalfUnitGrid() {
+    public void PositionerSnapsToTheHalfUnitGrid() {
         Game.Start(1);
         World.Step();
         Assert.Equal(new Vector3(5, 2, 0), Find<Transform>("Gate wall").position);
     }
 
-    // The rules and branches the jobs rest on.
+    // The rules and branches these rest on.
 
     [Fact]
     public void CancelSkipsTheIntroAtOnce() {
