@@ -35,7 +35,8 @@ public class Person : MonoBehaviour {
     void Update() {
         // Make sure the person is controlled by the player
         if (infected && movementActive) {
-            Vector2 force = new Vector2();
+            Vector2 force;
+            force = new Vector2();
             bool moving = false;
             
             // Controller support for movement. It will not work if keyboard is being used
